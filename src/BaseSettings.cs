@@ -1,5 +1,4 @@
 using System;
-using TelteFen.Tools;
 using static TelteFen.Tools.eNums;
 using System.Drawing;
 
